@@ -58,9 +58,10 @@ namespace DiskTool {
         public static string GetValue(string variableName) {
             string returnValue = null;
             if (_cfgFile != null) {
+                StreamReader sr = null;
                 try {
                     bool find = false;
-                    StreamReader sr = new StreamReader(_cfgFile);
+                    sr = new StreamReader(_cfgFile);
                     string str = "";
                     // Stops at the first match, so with duplicate names only the earliest line
                     // counts.
@@ -77,7 +78,9 @@ namespace DiskTool {
                         }
                     }
                     sr.Close();
-                } catch { }
+                } catch {
+                    if (sr != null) sr.Close();
+                }
             }
             return returnValue;
         }
@@ -114,13 +117,15 @@ namespace DiskTool {
         public static void SetValue(string variableName, string value) {
 
             if (_cfgFile != null) {
+                StreamReader sr = null;
+                StreamWriter sw = null;
                 try {
                     bool find = false;
-                    StreamReader sr = new StreamReader(_cfgFile);
+                    sr = new StreamReader(_cfgFile);
                     // Rewrites into a sibling ".app" file, then replaces the original; only the
                     // first matching line is replaced, and it is written with the caller's name as
                     // given.
-                    StreamWriter sw = new StreamWriter(_cfgFile + ".app");
+                    sw = new StreamWriter(_cfgFile + ".app");
                     string str = "";
                     while ((str = sr.ReadLine()) != null) {
                         if (!find && !str.Trim().Equals("") && !str.StartsWith("#")) {
@@ -141,9 +146,11 @@ namespace DiskTool {
                     if (!find)
                         AddVariable(variableName, value, false);
                 } catch {
-                    // On failure the temporary file is removed; the original stays unless the
-                    // failure came after its deletion.
-                    File.Delete(_cfgFile + ".app");
+                    // On failure the reader and writer are closed and the temporary file is
+                    // removed; the original stays unless the failure came after its deletion.
+                    if (sr != null) sr.Close();
+                    if (sw != null) sw.Close();
+                    try { File.Delete(_cfgFile + ".app"); } catch { }
                 }
             }
         }
